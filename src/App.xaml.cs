@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace UpdatingTreeViewItemIndex
+{
+    public partial class App : Application
+    {
+    }
+}
