@@ -32,13 +32,11 @@ namespace UpdatingTreeViewItemIndex
                         index = e.TargetDropItem.Index + 1;
                         break;
                     case DropPosition.Before:
-                        // Before gives the target's index minus one, so dropping ahead of the
-                        // first sibling shows -1.
+                        // The event comes after the move, so the item now stands just ahead of the target.
                         index = e.TargetDropItem.Index - 1;
                         break;
                     case DropPosition.Inside:
-                        // Inside drops look the item up among the target's children; IndexOf
-                        // yields -1 if it is not found there.
+                        // Inside drops look the item up among the target's children, where the move put it.
                         index = e.TargetDropItem.Items.IndexOf(ItemMoved);
                         break;
                     default:
