@@ -20,6 +20,9 @@ namespace UpdatingTreeViewItemIndex
             int index;
             RadTreeViewItem ItemMoved = e.DraggedItems[0] as RadTreeViewItem;
 
+            if (e.TargetDropItem == null)
+                return;
+
             if (ItemMoved == e.TargetDropItem)
             {
                 index = e.TargetDropItem.Index;
